@@ -21,7 +21,7 @@ public class CustomIK : MonoBehaviour
     {
         if (leftHandTarget && leftHandActive)
         {
-            anim.SetIKPosition(AvatarIKGoal.LeftHand, leftHandTarget.transform.localPosition);
+            anim.SetIKPosition(AvatarIKGoal.LeftHand, leftHandTarget.transform.position);
             anim.SetIKRotation(AvatarIKGoal.LeftHand, leftHandTarget.transform.rotation);
             anim.SetIKPositionWeight(AvatarIKGoal.LeftHand, 1f);
             anim.SetIKRotationWeight(AvatarIKGoal.LeftHand, 1f);

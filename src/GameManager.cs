@@ -433,7 +433,7 @@ public class GameManager : MonoBehaviour
     void UpdateLeaderboard(int waveToUpdate)
     {
         if (Social.localUser.authenticated)
-            Social.ReportScore(waveToUpdate, "YOUR_LEADERBOARD_ID", (bool success) => 
+            Social.ReportScore(waveToUpdate, GPGSIds.leaderboard_astro_leaderboard, (bool success) => 
             {
                 if (success)
                 {

@@ -145,6 +145,9 @@ public class PickUpManager : MonoBehaviour
         Vector3 t_position = Random.onUnitSphere * (PlanetCollider.transform.localScale.x-0.2f);
 
         GameObject PickUp = Pooler.instance.GetPoolItem(pickUpPrefab.name, t_position, Quaternion.identity);
+        // A gun pickup switches between Burst and Triple each time it is brought out.
+        if (PickUp.GetComponent<GunPickUp>())
+            PickUp.GetComponent<GunPickUp>().Init();
         PlanetGravity.instance.PlaceNonMoveableObjectOnPlanet(PickUp);
         CurrentPickUpsInGame.Add(PickUp);
         // Each pickup is given a lifetime picked at random from TimingsToDisablePickUps.

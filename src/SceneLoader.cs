@@ -35,8 +35,8 @@ public class SceneLoader : MonoBehaviour
 
     public void LoadScene(string SceneName)
     {
-        // GetSceneByName only finds scenes that are already loaded.
-        StartCoroutine(SceneLoadProcessor(SceneManager.GetSceneByName(SceneName).buildIndex));
+        // The index in the build list: GetSceneByName only finds scenes that are already loaded.
+        StartCoroutine(SceneLoadProcessor(SceneUtility.GetBuildIndexByScenePath(SceneName)));
     }
 
     IEnumerator SceneLoadProcessor(int SceneIndex)

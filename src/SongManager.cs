@@ -67,9 +67,8 @@ public class SongManager : MonoBehaviour {
 
             }
 		} else {
-			// This compares a sample count with a value in seconds, so it only catches the first
-			// few samples of the clip.
-			if (aud.timeSamples < introLoopThreshold) {
+			// Main music started again, as after a boss fight, skips the intro.
+			if (aud.timeSamples < introLoopThreshold * mainClip.frequency) {
 				aud.timeSamples = Mathf.RoundToInt (introLoopThreshold * mainClip.frequency);
 			}
 			// After the game starts, playback past 52.173 s jumps back 36.521 s, so the section
