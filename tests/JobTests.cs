@@ -29,6 +29,14 @@ public class JobTests
         Play.Wait(0.1f);
         Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
         Assert.NotNull(Game);
+
+        Play.Start(toMenu: false);
+        Engine.Frame();
+        Engine.Frame();
+        SceneLoader.instance.StopAllCoroutines();
+        SceneLoader.instance.LoadScene("Game");
+        Play.Wait(0.6f);
+        Assert.Equal("Game", SceneManager.GetActiveScene().name);
     }
 
     [Fact]
@@ -364,6 +372,8 @@ public class JobTests
 
         Play.Wait(15);
         Assert.InRange(Music.timeSamples / 44100f, 8.69f, 15.66f);
+        Play.Click("Play");
+        Assert.InRange(Music.timeSamples / 44100f, 15.65f, 15.7f);
     }
 
     [Fact]

@@ -32,18 +32,6 @@ public class RuleTests
     }
 
     [Fact]
-    public void Loading_a_scene_by_name_takes_its_index_in_the_build_list()
-    {
-        Play.Start(toMenu: false);
-        Engine.Frame();
-        Engine.Frame();
-        SceneLoader.instance.StopAllCoroutines();
-        SceneLoader.instance.LoadScene("Game");
-        Play.Wait(0.6f);
-        Assert.Equal("Game", SceneManager.GetActiveScene().name);
-    }
-
-    [Fact]
     public void A_long_press_or_a_tap_on_a_button_fires_nothing_space_fires_and_the_reload_holds_the_next_shot()
     {
         Play.Start();
