@@ -82,19 +82,22 @@ public static class Program
             if (g.name == "Canvas" && g.activeInHierarchy) Panel(s, g.transform, "");
         var player = PlayerController.instance;
         if (player == null) return s.ToString();
+        var music = SongManager.instance.GetComponent<AudioSource>();
+        SoundManager.instance.AM.GetFloat("SFX_Volume", out float effects);
+        s.AppendLine("music " + music.clip.name + " at " + (music.timeSamples / (float)music.clip.frequency).ToString("0.00", CultureInfo.InvariantCulture) + " s, volume " + music.volume + "; effects " + effects + " dB");
         int hearts = 0;
         foreach (var heart in player.GetComponent<PlayerHealth>().HealthSprites)
             if (heart.activeSelf) hearts++;
         var p = player.transform;
         s.AppendLine("wave " + GameManager.WaveCounter + ", time scale " + Time.timeScale);
         s.AppendLine("player " + (player.gameObject.activeSelf ? "" : "(hidden) ") + "health " + hearts + ", gun " + player.GetComponent<PlayerShooter>().CurrentGun + ", at " + p.position);
-        s.AppendLine("planet size " + PlanetGravity.instance.transform.localScale.x.ToString("0.00", CultureInfo.InvariantCulture));
+        s.AppendLine("planet size " + PlanetGravity.instance.transform.localScale.x.ToString("0.00", CultureInfo.InvariantCulture) + ", bullets flying " + GameManager.instance.BulletsInGame.Count);
         foreach (var g in Engine.Objects)
             if (g.activeInHierarchy && (g.tag == "Enemy" || g.tag == "Boss" || g.tag == "Minion" || g.tag == "PickUp"))
             {
                 var d = g.transform.position - p.position;
                 var health = g.GetComponent<EnemyHealth>();
-                s.AppendLine("  " + g.name + (health ? " health " + health.Health : "") + " right " + Vector3.Dot(d, p.right).ToString("0.0", CultureInfo.InvariantCulture) + " forward " + Vector3.Dot(d, p.forward).ToString("0.0", CultureInfo.InvariantCulture));
+                s.AppendLine("  " + g.name + (health ? " health " + health.Health : "") + " distance " + d.magnitude.ToString("0.0", CultureInfo.InvariantCulture) + ", right " + Vector3.Dot(d, p.right).ToString("0.0", CultureInfo.InvariantCulture) + " forward " + Vector3.Dot(d, p.forward).ToString("0.0", CultureInfo.InvariantCulture));
             }
         s.AppendLine("camera at " + Camera.main.transform.position);
         return s.ToString();
@@ -111,6 +114,9 @@ public static class Program
         var slider = t.GetComponent<Slider>();
         if (slider) line += " bar " + slider.value.ToString("0.0", CultureInfo.InvariantCulture) + "/" + slider.maxValue;
         if (image && !image.enabled && Scenes.Buttons.Exists(b => b.button == t.gameObject)) line += " (icon off)";
+        var animator = t.GetComponent<Animator>();
+        foreach (var state in new[] { "Open", "Clockwise", "ViewMode", "Tick", "Shake" })
+            if (animator && animator.GetBool(state)) line += " (" + state + ")";
         var video = t.GetComponent<UnityEngine.Video.VideoPlayer>();
         if (video) line += " video " + video.clip + (video.isPlaying ? " playing" : " stopped");
         int shown = 0;

@@ -176,7 +176,8 @@ public static class Scenes
         planet.transform.localScale = Vector3.one * 25;
         planet.AddComponent<SphereCollider>().radius = 1;
         planet.AddComponent<PlanetGravity>();
-        planet.AddComponent<PlanetShrink>();
+        // Fast enough to grow back to the start size in the 5 s between waves.
+        planet.AddComponent<PlanetShrink>().GrowSpeed = 0.5f;
         var planetAnim = planet.AddComponent<Animator>();
 
         var player = Make("Player");

@@ -81,7 +81,7 @@ public class JobTests
             Engine.Frame();
             largest = Math.Max(largest, Play.PlanetSize);
         }
-        Assert.InRange(largest, 24.9f, 25);
+        Assert.Equal(25, largest);
         Assert.Equal(6, Play.Tagged("Enemy").Length);
     }
 
