@@ -99,7 +99,10 @@ public static class Program
                 var health = g.GetComponent<EnemyHealth>();
                 s.AppendLine("  " + g.name + (health ? " health " + health.Health : "") + " distance " + d.magnitude.ToString("0.0", CultureInfo.InvariantCulture) + ", right " + Vector3.Dot(d, p.right).ToString("0.0", CultureInfo.InvariantCulture) + " forward " + Vector3.Dot(d, p.forward).ToString("0.0", CultureInfo.InvariantCulture));
             }
-        s.AppendLine("camera at " + Camera.main.transform.position);
+        var hands = player.GetComponent<Animator>();
+        s.AppendLine("hands: left at " + hands.GetIKPosition(AvatarIKGoal.LeftHand) + " weight " + hands.GetIKPositionWeight(AvatarIKGoal.LeftHand)
+            + ", right at " + hands.GetIKPosition(AvatarIKGoal.RightHand) + " weight " + hands.GetIKPositionWeight(AvatarIKGoal.RightHand));
+        s.AppendLine("camera at " + Camera.main.transform.position + ", post-processing " + (Camera.main.GetComponent<UnityEngine.PostProcessing.PostProcessingBehaviour>().enabled ? "on" : "off"));
         return s.ToString();
     }
 
@@ -119,11 +122,15 @@ public static class Program
             if (animator && animator.GetBool(state)) line += " (" + state + ")";
         var video = t.GetComponent<UnityEngine.Video.VideoPlayer>();
         if (video) line += " video " + video.clip + (video.isPlaying ? " playing" : " stopped");
-        int shown = 0;
+        int shown = 0, icons = 0;
         for (int i = 0; i < t.childCount; i++)
-            if (t.GetChild(i).gameObject.activeSelf) shown++;
+        {
+            var child = t.GetChild(i);
+            if (child.gameObject.activeSelf) shown++;
+            if (child.childCount == 0 && !child.GetComponent<Text>() && !Scenes.Buttons.Exists(b => b.button == child.gameObject)) icons++;
+        }
         // A row of icons, such as the health, is counted rather than listed.
-        if (t.childCount > 3 && t.GetChild(0).childCount == 0 && !t.GetChild(0).GetComponent<Text>() && !Scenes.Buttons.Exists(b => b.button == t.GetChild(0).gameObject))
+        if (t.childCount > 3 && icons == t.childCount)
         {
             s.AppendLine(indent + line + ": " + shown + " of " + t.childCount + " shown");
             return;
