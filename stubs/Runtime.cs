@@ -12,7 +12,6 @@ namespace UnityEngine
         public static float deltaTime => Engine.inFixed ? fixedDeltaTime : Engine.frameDelta;
         public static float unscaledDeltaTime => Engine.unscaledDelta;
         public static float time => (float)Engine.time;
-        public static float realtimeSinceStartup => (float)Engine.realtime;
         public static int frameCount => Engine.frameCount;
     }
 
@@ -74,7 +73,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
-        public static void LogError(object message) => Console.Error.WriteLine(message);
     }
 
     public class AsyncOperation : YieldInstruction
@@ -148,7 +146,6 @@ namespace UnityEngine
         public Vector3 GetIKPosition(AvatarIKGoal goal) => ikPositions[(int)goal];
         public Quaternion GetIKRotation(AvatarIKGoal goal) => ikRotations[(int)goal];
         public float GetIKPositionWeight(AvatarIKGoal goal) => ikPositionWeights[(int)goal];
-        public float GetIKRotationWeight(AvatarIKGoal goal) => ikRotationWeights[(int)goal];
     }
 
     public class ParticleSystem : Component
@@ -217,7 +214,6 @@ namespace UnityEngine
         public int timeSamples { get => (int)position; set => position = value; }
         public bool isPlaying => playing || oneShotLeft > 0;
         public void Play() => playing = _clip != null;
-        public void Stop() => playing = false;
         public void PlayOneShot(AudioClip clip, float volumeScale = 1) => oneShotLeft = Math.Max(oneShotLeft, clip.length);
 
         internal void Advance(float seconds)

@@ -19,6 +19,5 @@ namespace UnityEngine.Video
         public void Prepare() => preparedAt = Time.frameCount;
         public bool isPrepared => preparedAt >= 0 && Time.frameCount > preparedAt;
         public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
     }
 }
