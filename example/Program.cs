@@ -102,7 +102,9 @@ public static class Program
         var hands = player.GetComponent<Animator>();
         s.AppendLine("hands: left at " + hands.GetIKPosition(AvatarIKGoal.LeftHand) + " weight " + hands.GetIKPositionWeight(AvatarIKGoal.LeftHand)
             + ", right at " + hands.GetIKPosition(AvatarIKGoal.RightHand) + " weight " + hands.GetIKPositionWeight(AvatarIKGoal.RightHand));
-        s.AppendLine("camera at " + Camera.main.transform.position + ", post-processing " + (Camera.main.GetComponent<UnityEngine.PostProcessing.PostProcessingBehaviour>().enabled ? "on" : "off"));
+        var post = Camera.main.GetComponent<UnityEngine.PostProcessing.PostProcessingBehaviour>();
+        s.AppendLine("camera at " + Camera.main.transform.position + ", post-processing " + (post.enabled ? "on" : "off")
+            + ", vignette " + post.profile.vignette.settings.intensity.ToString("0.00", CultureInfo.InvariantCulture));
         return s.ToString();
     }
 

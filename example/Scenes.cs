@@ -161,7 +161,7 @@ public static class Scenes
         tutorialUI.pages = new GameObject[2];
         for (int i = 0; i < 2; i++)
         {
-            tutorialUI.pages[i] = Make("Page" + (i + 1), tutorial);
+            tutorialUI.pages[i] = Make("Page" + (i + 1), tutorial, i == 0);
             var video = Make("Video" + (i + 1), tutorialUI.pages[i]);
             video.AddComponent<VideoPlayer>();
             video.AddComponent<RawImage>();

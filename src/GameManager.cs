@@ -491,7 +491,8 @@ public class GameManager : MonoBehaviour
         InGameUIObject.SetActive(true);
         GameOverUIObject.SetActive(false);
         ReviveUIObject.SetActive(false);
-        StopCoroutine(ReviveMenuUIAnimation());
+        // Ends the countdown at its next tick, which then resets its own look.
+        tempTime = 0f;
         StartCoroutine(ReviveMenuVignette(false));
         PlayerController.instance.gameObject.GetComponent<PlayerHealth>().Revive();
         if (DisableReviveOptionStore != null)

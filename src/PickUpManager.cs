@@ -41,8 +41,8 @@ public class PickUpManager : MonoBehaviour
         //need to sort priority for best use
         int i1, j, flag = 1;
         {
-            // Sorts the priorities in ascending order so they form increasing thresholds; the
-            // prefab array is not reordered with them.
+            // Sorts the priorities in ascending order so they form increasing thresholds; each
+            // prefab moves with its priority.
             int numLength = priorities.Length;
             for (i1 = 1; (i1 <= numLength) && flag == 1; i1++)
             {
@@ -54,6 +54,9 @@ public class PickUpManager : MonoBehaviour
                         float temp = priorities[j];
                         priorities[j] = priorities[j + 1];
                         priorities[j + 1] = temp;
+                        GameObject tempPrefab = PickUpPrefabs[j];
+                        PickUpPrefabs[j] = PickUpPrefabs[j + 1];
+                        PickUpPrefabs[j + 1] = tempPrefab;
                         flag = 1;               // indicates that a swap occurred.
                     }
                 }

@@ -186,7 +186,7 @@ public class PlayerController : MonoBehaviour
                     }
                 }
 
-                if (touch.phase == TouchPhase.Ended)
+                if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
                 {
                     onScreen = false;
                 }

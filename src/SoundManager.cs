@@ -45,7 +45,10 @@ public class SoundManager : MonoBehaviour {
             }
         }
         // When every source is busy, source 0 is reused and its pending release is cancelled so
-        // that it does not free the source early.
+        // that it does not free the source early; a looping sound there has no release and is left
+        // playing, and this sound is dropped.
+        if (AudioSourceDeactivateStore[0] == null)
+            return;
         StopCoroutine(AudioSourceDeactivateStore[0]); //de AudioSourceDeactivateStore[0] is de eerste index die geplaybackt wordt
 
         SFXs[0].volume = volume;
@@ -74,6 +77,7 @@ public class SoundManager : MonoBehaviour {
                     SFXs[i].loop = loop;
                     SFXs[i].Play();
                     AudioSourceState[i] = true;
+                    AudioSourceDeactivateStore[i] = null;
                     return; //stop met de lus
                 }
             }

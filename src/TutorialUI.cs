@@ -29,15 +29,15 @@ public class TutorialUI : MonoBehaviour
             closeButton.SetActive(true);
         }
 
-        // Players are looked up once and reused on later openings.
+        // Players are looked up once, inactive pages included, and reused on later openings.
         if (page1Vid == null)
         {
-            page1Vid = pages[0].GetComponentInChildren<VideoPlayer>();
+            page1Vid = pages[0].GetComponentInChildren<VideoPlayer>(true);
         }
 
         if (page2Vid == null)
         {
-            page2Vid = pages[1].GetComponentInChildren<VideoPlayer>();
+            page2Vid = pages[1].GetComponentInChildren<VideoPlayer>(true);
         }
 
         ShowPageOne();

@@ -126,14 +126,15 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        /// Self first, then the children depth first.
-        public T GetComponentInChildren<T>()
+        /// Self first, then the children depth first; only active objects unless told otherwise.
+        public T GetComponentInChildren<T>(bool includeInactive = false)
         {
+            if (!includeInactive && !activeInHierarchy) return default;
             var found = GetComponent<T>();
             if (found != null) return found;
             foreach (var child in transform.children)
             {
-                found = child.gameObject.GetComponentInChildren<T>();
+                found = child.gameObject.GetComponentInChildren<T>(includeInactive);
                 if (found != null) return found;
             }
             return default;
@@ -149,7 +150,7 @@ namespace UnityEngine
         public bool CompareTag(string t) => gameObject.tag == t;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
-        public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
+        public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
     }
 
     public class Behaviour : Component
