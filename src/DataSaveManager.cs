@@ -6,13 +6,13 @@ using UnityEngine;
 /// </summary>
 public class DataSaveManager : MonoBehaviour
 {
-    public static DataSaveManager instace;
+    public static DataSaveManager instance;
 
     string path;
 
     void Awake()
     {
-        instace = this;
+        instance = this;
         path = Application.persistentDataPath + "/save.txt";
         if (File.Exists(path))
         {

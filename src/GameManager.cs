@@ -243,7 +243,7 @@ public class GameManager : MonoBehaviour
         TutorialUIObject.GetComponent<TutorialUI>().noClose = true;
         TutorialUIObject.SetActive(true);
         FirstTime = false;
-        DataSaveManager.instace.save();
+        DataSaveManager.instance.save();
     }
 
     public void PressPlay()
@@ -421,7 +421,7 @@ public class GameManager : MonoBehaviour
 
         HighestWaveTextGameOver.text = "Highest Wave: " + HighestWave;
 
-        DataSaveManager.instace.save();
+        DataSaveManager.instance.save();
 
         ViewController.instance.transform.position = PlayerController.instance.transform.position;
         ViewController.instance.transform.rotation = PlayerController.instance.transform.rotation;
@@ -440,7 +440,7 @@ public class GameManager : MonoBehaviour
                     // The stored best is raised only after the service reports success, so a
                     // failed report is tried again on the next death.
                     HighestWaveStoredInGoogle = waveToUpdate;
-                    DataSaveManager.instace.save();
+                    DataSaveManager.instance.save();
                 }
             });
     }
