@@ -49,7 +49,7 @@ public class PlayerController : MonoBehaviour
 
     Quaternion _facing;
 
-    Vector3 StratingPos;
+    Vector3 StartingPos;
     Quaternion StartingRot;
 
     int FirstTouchFingerID;
@@ -60,7 +60,7 @@ public class PlayerController : MonoBehaviour
     void Start()
     {
         instance = this;
-        StratingPos = transform.position;
+        StartingPos = transform.position;
         StartingRot = transform.rotation;
 
         // The model's rest rotation is applied after each new facing so that the model's own
@@ -78,7 +78,7 @@ public class PlayerController : MonoBehaviour
         GetComponent<PlayerHealth>().Init();
 
         Animator.Rebind();
-        transform.position = StratingPos;
+        transform.position = StartingPos;
         transform.rotation = StartingRot;
         lastDir = Vector3.forward;
         rb.velocity = new Vector3(0, 0, 0);
