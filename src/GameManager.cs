@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
 using UnityEngine.PostProcessing;
-using VignetteModel = UnityEngine.PostProcessing.VignetteModel;
 using UnityEngine.EventSystems;
 using UnityEngine.Advertisements;
 
@@ -376,7 +375,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void Die()
     {
-        if (UnityEngine.Advertisements.Advertisement.IsReady() && !UsedReviveForOneGame)
+        if (Advertisement.IsReady() && !UsedReviveForOneGame)
         {
             ShowReviveOptions();
         }

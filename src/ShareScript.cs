@@ -45,7 +45,7 @@ public class ShareScript : MonoBehaviour {
         StartCoroutine(delayedShare(TextToShare, gameobjectsToEnableAtEnd, MainAnimator));
     }
 
-    System.Collections.IEnumerator delayedShare(string text, GameObject[] gameobjectsToEnableAtEnd = null, Animator MainAnimator = null)
+    IEnumerator delayedShare(string text, GameObject[] gameobjectsToEnableAtEnd = null, Animator MainAnimator = null)
     {
         // The capture is written at the end of the frame. Polling uses realtime so it still runs
         // when timeScale is 0.
