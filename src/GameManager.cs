@@ -563,14 +563,14 @@ public class GameManager : MonoBehaviour
         }
     }
 
-    IEnumerator ReviveMenuVignette(bool v)
+    IEnumerator ReviveMenuVignette(bool show)
     {
         // Settings is edited as a copy and written back to the profile every frame, which is what
         // applies each change.
         VignetteModel.Settings vignette = m_Profile.vignette.settings;
         float elapsed = 0.0f;
         vignetteTransitioning = true;
-        if (v)
+        if (show)
         {
             vignette.rounded = true;
             Color32 newColor = new Color32(13, 4, 32, 1);
