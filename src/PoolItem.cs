@@ -15,7 +15,7 @@ public class PoolItem : MonoBehaviour
         PoolObjects = new GameObject[amount];
         for(int i = 0; i < amount; i++)
         {
-            GameObject g = Instantiate(Item) as GameObject;
+            GameObject g = Instantiate(Item);
             g.SetActive(false);
             PoolObjects[i] = g;
         }
