@@ -100,17 +100,15 @@ public class PlayerShooter : MonoBehaviour {
     }
 
     private IEnumerator DeactivatePowerUp() {
-        {
-            yield return new WaitForSeconds(PowerUpTime);
+        yield return new WaitForSeconds(PowerUpTime);
 
-            CurrentGun = GunTypes.Basic;
-            PowerUpActive = false;
-            PowerUpSlider.value = 0;
-            PowerUpSlider.gameObject.SetActive(false);
-            bulletIcon.sprite = icons[2];
+        CurrentGun = GunTypes.Basic;
+        PowerUpActive = false;
+        PowerUpSlider.value = 0;
+        PowerUpSlider.gameObject.SetActive(false);
+        bulletIcon.sprite = icons[2];
 
-            reloadTimer = 10000.0f;
-        }
+        reloadTimer = 10000.0f;
     }
 
     private void Update() {
@@ -161,11 +159,9 @@ public class PlayerShooter : MonoBehaviour {
     }
 
     private IEnumerator TimeCheckForTap() {
-        {
-            yield return new WaitForSeconds(timeToDetectTap);
-            // After this the touch counts as a hold, and its release will not fire.
-            Check = false;
-        }
+        yield return new WaitForSeconds(timeToDetectTap);
+        // After this the touch counts as a hold, and its release will not fire.
+        Check = false;
     }
 
     private void shoot() {
@@ -227,18 +223,16 @@ public class PlayerShooter : MonoBehaviour {
     }
 
     private IEnumerator BurstShoot() {
-        {
-            for (var i = 0; i < 3; i++) {
-                SoundManager.instance.PlaySFX(ShootSound, 1.0f);
+        for (var i = 0; i < 3; i++) {
+            SoundManager.instance.PlaySFX(ShootSound, 1.0f);
 
-                MuzzleFlashParticles.Stop();
-                MuzzleFlashParticles.Play();
-                var go = Pooler.instance.GetPoolItem("GenericBullet", transform.position, transform.rotation);
-                go.GetComponent<GenericBullet>().BulletSet(PC.lastDir, BulletDamage);
-                GameManager.instance.BulletsInGame.Add(go);
-                // Three shots 0.1 s apart, each taking position and lastDir at its own moment.
-                yield return new WaitForSeconds(0.1f);
-            }
+            MuzzleFlashParticles.Stop();
+            MuzzleFlashParticles.Play();
+            var go = Pooler.instance.GetPoolItem("GenericBullet", transform.position, transform.rotation);
+            go.GetComponent<GenericBullet>().BulletSet(PC.lastDir, BulletDamage);
+            GameManager.instance.BulletsInGame.Add(go);
+            // Three shots 0.1 s apart, each taking position and lastDir at its own moment.
+            yield return new WaitForSeconds(0.1f);
         }
     }
 
