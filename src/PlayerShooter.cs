@@ -4,8 +4,7 @@ using UnityEngine.UI;
 
 public class PlayerShooter : MonoBehaviour {
     /// <summary>
-    /// These values index icons, so icons must be ordered Burst, Triple, Basic, Golden. Basic is 2,
-    /// which is why icons[2] appears below.
+    /// These values index icons, so icons must be ordered Burst, Triple, Basic, Golden.
     /// </summary>
     public enum GunTypes {
         Burst,
@@ -60,7 +59,7 @@ public class PlayerShooter : MonoBehaviour {
 
     public void Init() {
         reloadTimer = BasicReloadTime;
-        bulletIcon.sprite = icons[2];
+        bulletIcon.sprite = icons[(int)GunTypes.Basic];
         CurrentGun = GunTypes.Basic;
         PowerUpSlider.gameObject.SetActive(false);
         PowerUpSlider.maxValue = PowerUpTime;
@@ -106,7 +105,7 @@ public class PlayerShooter : MonoBehaviour {
         PowerUpActive = false;
         PowerUpSlider.value = 0;
         PowerUpSlider.gameObject.SetActive(false);
-        bulletIcon.sprite = icons[2];
+        bulletIcon.sprite = icons[(int)GunTypes.Basic];
 
         reloadTimer = 10000.0f;
     }
