@@ -183,7 +183,7 @@ public class EnemyManager : MonoBehaviour
 
         // Rerolls until the point is at least DistanceAwayFromPlayer from the player; if no point
         // on the sphere is that far, this loop never ends.
-        while (!(Vector3.Distance(PlayerController.instance.transform.position, t_position) >= DistanceAwayFromPlayer))
+        while (Vector3.Distance(PlayerController.instance.transform.position, t_position) < DistanceAwayFromPlayer)
         {
             t_position = Random.onUnitSphere * (PlanetManager.instance.PlanetCollider.transform.localScale.x + (BossPrefab.transform.localScale.y/2));
         }

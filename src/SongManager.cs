@@ -89,7 +89,7 @@ public class SongManager : MonoBehaviour {
 		gameStarted = false;
 		PlayMainMusic ();
 		// Set after PlayMainMusic so that the restart begins at the start of the clip.
-		aud.timeSamples = (0); //start opnieuw
+		aud.timeSamples = 0; //start opnieuw
 	}
 
 	public void PlayMainMusic(){ // Deze method zorgt je de mainmusic speelt
@@ -100,7 +100,7 @@ public class SongManager : MonoBehaviour {
 
 	public void PlayBossMusic(){ // Deze method zorgt dat je de BossMusic speelt
 		// Set before the clip is swapped so that the boss music starts from its beginning.
-		aud.timeSamples = (0); 
+		aud.timeSamples = 0; 
 		bossFight = true;
 		aud.clip = bossClip;
 		aud.Play ();

@@ -78,7 +78,6 @@ public class TutorialUI : MonoBehaviour
         while (!VP.isPrepared)
         {
             yield return new WaitForSecondsRealtime(.01f);
-            continue;
         }
         VP.Play();
         VP.GetComponent<RawImage>().color = Color.white;

@@ -102,7 +102,7 @@ public class ViewController : MonoBehaviour
                 // Leash: the centre is pulled after the finger so it stays at most 10% of screen
                 // width away. For example, width 1000 with the finger 150 px out moves the centre
                 // 50 px, leaving 100.
-                if (swipeMag > (0.1f) * Screen.width)
+                if (swipeMag > 0.1f * Screen.width)
                 {
                     var center = centerPos + (swipeNormalized.normalized * (0.1f * Screen.width));
 
