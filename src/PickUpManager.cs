@@ -40,25 +40,23 @@ public class PickUpManager : MonoBehaviour
 
         //need to sort priority for best use
         int i1, j, flag = 1;
+        // Sorts the priorities in ascending order so they form increasing thresholds; each
+        // prefab moves with its priority.
+        int numLength = priorities.Length;
+        for (i1 = 1; (i1 <= numLength) && flag == 1; i1++)
         {
-            // Sorts the priorities in ascending order so they form increasing thresholds; each
-            // prefab moves with its priority.
-            int numLength = priorities.Length;
-            for (i1 = 1; (i1 <= numLength) && flag == 1; i1++)
+            flag = 0;
+            for (j = 0; j < (numLength - 1); j++)
             {
-                flag = 0;
-                for (j = 0; j < (numLength - 1); j++)
+                if (priorities[j + 1] < priorities[j])      // ascending order
                 {
-                    if (priorities[j + 1] < priorities[j])      // ascending order
-                    {
-                        float temp = priorities[j];
-                        priorities[j] = priorities[j + 1];
-                        priorities[j + 1] = temp;
-                        GameObject tempPrefab = PickUpPrefabs[j];
-                        PickUpPrefabs[j] = PickUpPrefabs[j + 1];
-                        PickUpPrefabs[j + 1] = tempPrefab;
-                        flag = 1;               // indicates that a swap occurred.
-                    }
+                    float temp = priorities[j];
+                    priorities[j] = priorities[j + 1];
+                    priorities[j + 1] = temp;
+                    GameObject tempPrefab = PickUpPrefabs[j];
+                    PickUpPrefabs[j] = PickUpPrefabs[j + 1];
+                    PickUpPrefabs[j + 1] = tempPrefab;
+                    flag = 1;               // indicates that a swap occurred.
                 }
             }
         }
