@@ -689,21 +689,14 @@ public class GameManager : MonoBehaviour
 
     public Vector2 GetUnitOncircle(Vector2 initPoint, float angleDegrees, float radius)
     {
-        float x = 0.0f;
-        float y = 0.0f;
-        float angleRadians = 0.0f;
-
-
         // Convert Degrees to Radians.
-        angleRadians = angleDegrees * Mathf.PI / 180.0f;
+        float angleRadians = angleDegrees * Mathf.PI / 180.0f;
         // Calculate the Unit out of an Angle
         // with the Radius as Length.
-        x = radius * Mathf.Cos(angleRadians);
-        y = radius * Mathf.Sin(angleRadians);
+        float x = radius * Mathf.Cos(angleRadians);
+        float y = radius * Mathf.Sin(angleRadians);
 
-
-        Vector2 position = new Vector2(x + initPoint.x, y + initPoint.y);
-        return position;
+        return new Vector2(x + initPoint.x, y + initPoint.y);
     }
 
     public bool IsTouchOnUI(int fingerID)

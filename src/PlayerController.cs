@@ -196,10 +196,8 @@ public class PlayerController : MonoBehaviour
                 // A zero offset divides by zero and gives NaN, but the threshold checks below turn
                 // those axes into 0.
                 Vector2 normalized = from / fromMag;
-                Vector3 TouchMovement = Vector2.zero;
-
                 //Player movement 
-                TouchMovement = new Vector3(fromMag >= (percentageToMove.x / 100) * Screen.width ? normalized.x : 0f, 0, fromMag >= (percentageToMove.y / 100) * Screen.height ? normalized.y : 0f);
+                Vector3 TouchMovement = new Vector3(fromMag >= (percentageToMove.x / 100) * Screen.width ? normalized.x : 0f, 0, fromMag >= (percentageToMove.y / 100) * Screen.height ? normalized.y : 0f);
 
 
 
